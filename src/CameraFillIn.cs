@@ -1,0 +1,9 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// An empty component with no fields or methods.
+/// </summary>
+public class CameraFillIn : MonoBehaviour
+{
+}
