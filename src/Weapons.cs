@@ -95,7 +95,7 @@ public class Weapons : MonoBehaviour
             baseAttackSP = 0.1f;
         }
         animeSP = baseAttackSP * DataBase.baseWeaponSP;
-        myParent = transform.parent.gameObject;
+        SetParent(transform.parent.gameObject);
         powerMin = basePowerMin;
         powerMax = basePowerMax;
     }

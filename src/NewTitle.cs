@@ -1,0 +1,10 @@
+namespace dns
+{
+    public static class NewTitle
+    {
+        /// <summary>
+        /// The title starts the game by itself; set after a tutorial load.
+        /// </summary>
+        static public bool autoStartFlag;
+    }
+}
