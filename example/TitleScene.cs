@@ -63,11 +63,6 @@ public class TitleScene
         return obj;
     }
 
-    private GameObject Prefab(string name)
-    {
-        return Engine.Prefab(name);
-    }
-
     private Transform Edge(string name, float x, float y)
     {
         GameObject edge = Make(name);
@@ -152,9 +147,9 @@ public class TitleScene
         rainObject.AddComponent<SpriteRenderer>().sprite = Blank("rain", 64, 128);
         SpriteRain rain = rainObject.AddComponent<SpriteRain>();
         rain.sp = new Vector3(60, -600, 0);
-        rain.rain = Prefab("RainDrop");
+        rain.rain = Engine.Prefab("RainDrop");
         rain.rain.AddComponent<SpriteRenderer>().sprite = Blank("rain", 64, 128);
-        rain.effectDrop = Prefab("Splash");
+        rain.effectDrop = Engine.Prefab("Splash");
         ParticleSystem splash = rain.effectDrop.AddComponent<ParticleSystem>();
         splash.main.duration = 0.3f;
         splash.main.startLifetimeMultiplier = 0.3f;
@@ -169,7 +164,7 @@ public class TitleScene
 
         door = Make("Door").AddComponent<NextSceneVer2>();
         door.nextScene = "Play";
-        GameObject fade = Prefab("BlackFade");
+        GameObject fade = Engine.Prefab("BlackFade");
         Image panel = fade.AddComponent<Image>();
         panel.color = new Color(0, 0, 0, 0);
         door.fade = fade.AddComponent<BlackFade>();

@@ -63,8 +63,6 @@ namespace UnityEngine
 
         public static Vector3 operator *(Vector3 v, float d) { return new Vector3(v.x * d, v.y * d, v.z * d); }
 
-        public static Vector3 operator *(float d, Vector3 v) { return v * d; }
-
         /// <summary>
         /// t is clamped to 0..1.
         /// </summary>
