@@ -125,6 +125,7 @@ namespace UnityEngine
         {
             component.gameObject = this;
             component.index = Engine.nextIndex++;
+            component.order = Engine.Order(component);
             components.Add(component);
         }
 
@@ -224,6 +225,7 @@ namespace UnityEngine
         internal bool awoken;
         internal bool started;
         internal int index;
+        internal int order;
 
         public GameObject gameObject { get; internal set; }
 
