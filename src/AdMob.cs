@@ -96,7 +96,9 @@ public class AdMob : MonoBehaviour
                 adid = DataBase.baseAdsInterstitial1;
             }
             interstitial = new InterstitialAd(adid);
-            CreateInterstitial(interstitial, 0);
+            CreateInterstitial(interstitial, 0, adid);
+            //初回ロード
+            RequestInterstitial(interstitial);
         }
         {
             string adid = "ca-app-pub-3940256099942544/1033173712";
@@ -105,7 +107,9 @@ public class AdMob : MonoBehaviour
                 adid = DataBase.baseAdsInterstitial2;
             }
             interstitial2 = new InterstitialAd(adid);
-            CreateInterstitial(interstitial2, 1);
+            CreateInterstitial(interstitial2, 1, adid);
+            //初回ロード
+            RequestInterstitial(interstitial2);
         }
         isLoaded = true;
     }
@@ -161,23 +165,21 @@ public class AdMob : MonoBehaviour
         RequestRewardLoadAd(rewardBasedVideo, type);
     }
 
-    void CreateInterstitial(InterstitialAd interstitial, int type)
+    void CreateInterstitial(InterstitialAd interstitial, int type, string adid)
     {
-        //初回ロード
-        RequestInterstitial(interstitial);
-
-        // The same InterstitialAd object is loaded again after Destroy; the fields are never
-        // replaced.
+        // A destroyed InterstitialAd cannot load again, so closing or failing puts a new one for
+        // the same unit in its field; after a failure Update loads it three seconds later.
         interstitial.OnAdClosed += (sender, args) =>
         {
             interstitial.Destroy();
 
-            RequestInterstitial(interstitial);
+            RequestInterstitial(NewInterstitial(type, adid));
             Key2.InitKey();
         };
         interstitial.OnAdFailedToLoad += (sender, args) =>
         {
             interstitial.Destroy();
+            NewInterstitial(type, adid);
 
             if (type == 0)
             {
@@ -195,6 +197,21 @@ public class AdMob : MonoBehaviour
             }
         };
 
+    }
+
+    InterstitialAd NewInterstitial(int type, string adid)
+    {
+        InterstitialAd next = new InterstitialAd(adid);
+        if (type == 0)
+        {
+            interstitial = next;
+        }
+        else
+        {
+            interstitial2 = next;
+        }
+        CreateInterstitial(next, type, adid);
+        return next;
     }
 
     /// <summary>

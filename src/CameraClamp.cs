@@ -69,9 +69,9 @@ public class CameraClamp : MonoBehaviour
                 float gap = (mostTopRight.x - mostBottomLeft.x) / 2;
                 pos.x = (int)(left.position.x + gap);
 
-                // The view is wider than the left-right span, so the camera is centered between
-                // them; right must be assigned here.
-                if (mostTopRight.x - mostBottomLeft.x >= right.position.x - left.position.x)
+                // With both bounds set and the view wider than the span between them, the camera is
+                // centered between them.
+                if (right != null && mostTopRight.x - mostBottomLeft.x >= right.position.x - left.position.x)
                 {
                     // The cast applies to the sum before halving, so integer division drops the
                     // half, e.g. sum 5 gives 2.
@@ -87,7 +87,7 @@ public class CameraClamp : MonoBehaviour
                 float gap = (mostTopRight.x - mostBottomLeft.x) / 2;
                 pos.x = (int)(right.position.x - gap);
 
-                if (mostTopRight.x - mostBottomLeft.x >= right.position.x - left.position.x)
+                if (left != null && mostTopRight.x - mostBottomLeft.x >= right.position.x - left.position.x)
                 {
                     pos.x = (int)(right.position.x + left.position.x) / 2;
                 }

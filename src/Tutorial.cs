@@ -42,6 +42,8 @@ public class Tutorial : MonoBehaviour
             if (roll.GetComponent<Key2>().GetKeyAll())
             {
                 roll.SetRoll(false);
+                // A closed step stops updating, so it cannot close a later step that opens the roll.
+                enabled = false;
                 print("閉じた " + active.Count);
                 eventEnd?.Invoke();
                 // Re-enables the keys disabled in On, except mainKey which was never touched.

@@ -75,6 +75,11 @@ public class AdTests : GameTest
         Assert.Equal(1, closed);
         Assert.False(info.IsWait || info.adsWindow.activeSelf);
         Assert.Equal(1, Time.timeScale);
+
+        // The closed ad is destroyed; the next one loads in its place and shows too.
+        ads.StartCoroutine(ads.DisplayInterstitial(0));
+        Run(Frame);
+        Assert.False(info.IsWait || info.adsWindow.activeSelf);
     }
 
     [Fact]

@@ -45,5 +45,19 @@ public class TutorialTests : GameTest
         // A step runs once.
         tutorial.gameObject.SendMessage("OnTriggerEnter2D", scene.playerCollider);
         Assert.False(scene.roll.gameObject.activeSelf);
+
+        // A later step on the same scroll keeps it open for its own time; the closed step stays closed.
+        Tutorial later = Make("TutorialEnemy").AddComponent<Tutorial>();
+        later.roll = scene.roll;
+        later.mainKey = tutorial.mainKey;
+        later.gameObject.SetActive(true);
+        later.On();
+        Run(0.5f);
+        Key2.Down(Key2.Type.u);
+        Run(0.1f);
+        Key2.Up(Key2.Type.u);
+        Assert.True(scene.roll.gameObject.activeSelf);
+        Assert.False(scene.playerKey.enabled);
+        Assert.Equal(1, ended);
     }
 }

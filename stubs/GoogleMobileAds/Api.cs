@@ -1,7 +1,7 @@
 // Stand-in for the Google Mobile Ads plug-in (GoogleMobileAds.Api), not the plug-in itself: no ad
 // is fetched or shown. A load ends on the engine's next frame: with an ad unit id it succeeds,
 // without one it fails through OnAdFailedToLoad. Showing a loaded ad raises its events at once and
-// leaves it unloaded.
+// leaves it unloaded. A destroyed interstitial never loads again.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -84,6 +84,7 @@ namespace GoogleMobileAds.Api
     public class InterstitialAd : Ad
     {
         public event EventHandler<EventArgs> OnAdClosed;
+        private bool destroyed;
 
         public InterstitialAd(string adUnitId)
         {
@@ -92,7 +93,10 @@ namespace GoogleMobileAds.Api
 
         public void LoadAd(AdRequest request)
         {
-            Load(adUnitId);
+            if (!destroyed)
+            {
+                Load(adUnitId);
+            }
         }
 
         public void Show()
@@ -103,6 +107,7 @@ namespace GoogleMobileAds.Api
 
         public void Destroy()
         {
+            destroyed = true;
             loaded = false;
         }
     }
