@@ -95,10 +95,8 @@ public class AdMob : MonoBehaviour
             {
                 adid = DataBase.baseAdsInterstitial1;
             }
-            interstitial = new InterstitialAd(adid);
-            CreateInterstitial(interstitial, 0, adid);
             //初回ロード
-            RequestInterstitial(interstitial);
+            RequestInterstitial(NewInterstitial(0, adid));
         }
         {
             string adid = "ca-app-pub-3940256099942544/1033173712";
@@ -106,10 +104,8 @@ public class AdMob : MonoBehaviour
             {
                 adid = DataBase.baseAdsInterstitial2;
             }
-            interstitial2 = new InterstitialAd(adid);
-            CreateInterstitial(interstitial2, 1, adid);
             //初回ロード
-            RequestInterstitial(interstitial2);
+            RequestInterstitial(NewInterstitial(1, adid));
         }
         isLoaded = true;
     }

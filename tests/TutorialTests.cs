@@ -28,15 +28,11 @@ public class TutorialTests : GameTest
 
         // Too soon: the key does not close it.
         Run(0.5f);
-        Key2.Down(Key2.Type.u);
-        Run(0.1f);
-        Key2.Up(Key2.Type.u);
+        PressU();
         Assert.True(scene.roll.gameObject.activeSelf);
 
         Run(1);
-        Key2.Down(Key2.Type.u);
-        Run(0.1f);
-        Key2.Up(Key2.Type.u);
+        PressU();
         Assert.False(scene.roll.gameObject.activeSelf);
         Assert.True(scene.playerKey.enabled);
         Assert.Equal(1, ended);
@@ -53,11 +49,16 @@ public class TutorialTests : GameTest
         later.gameObject.SetActive(true);
         later.On();
         Run(0.5f);
-        Key2.Down(Key2.Type.u);
-        Run(0.1f);
-        Key2.Up(Key2.Type.u);
+        PressU();
         Assert.True(scene.roll.gameObject.activeSelf);
         Assert.False(scene.playerKey.enabled);
         Assert.Equal(1, ended);
+    }
+
+    private static void PressU()
+    {
+        Key2.Down(Key2.Type.u);
+        Run(0.1f);
+        Key2.Up(Key2.Type.u);
     }
 }
