@@ -370,8 +370,7 @@ public class AdMob : MonoBehaviour
             {
                 adid = DataBase.baseAdsBanner;
             }
-            string adUnitId = adid;
-            bannerView = new BannerView(adUnitId, AdSize.Banner, adPosition);
+            bannerView = new BannerView(adid, AdSize.Banner, adPosition);
 
             // Reloads right away on failure, with no delay or limit, unlike the other ads.
             bannerView.OnAdFailedToLoad += (sender, args) =>

@@ -62,10 +62,8 @@ public class BulletBlockHit : MonoBehaviour
                 return;
             }
         }
-        // Parent bullet is assumed present here; the return value is not used.
-        if (transform.parent.GetComponent<Bullet>().SetExplosion())
-        {
-        }
+        // Parent bullet is assumed present here.
+        transform.parent.GetComponent<Bullet>().SetExplosion();
         // destroy blocks more hits this frame before Unity removes the objects.
         Destroy(gameObject);
         Destroy(transform.parent.gameObject);

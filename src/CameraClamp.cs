@@ -61,7 +61,6 @@ public class CameraClamp : MonoBehaviour
             }
         }
 
-        bool SneakTest = false;
         if (left != null)
         {
             if (left.position.x >= mostBottomLeft.x)

@@ -32,7 +32,7 @@ public class DropItem : MonoBehaviour {
             }
 
             //アイテムが落ちてくる
-            GameObject itemObj = Instantiate(dropedItem, gameObject.transform.position, Quaternion.identity) as GameObject;
+            GameObject itemObj = Instantiate(dropedItem, gameObject.transform.position, Quaternion.identity);
 
             // Random.Range with ints excludes the upper bound: x is 0 to 59, y 300 to 399.
             itemObj.GetComponent<Rigidbody2D>().velocity = new Vector3(Random.Range(0, 60), Random.Range(300, 400), 0);

@@ -23,7 +23,7 @@ public class OneAnime : MonoBehaviour {
 			} else {
 				// Each frame lasts animeTime / frame count; with 1 second and 4 frames, 0.6
 				// seconds shows index 2.
-				sprite.sprite = breakAnime[(int)((animeCnt / (animeTime / (float)breakAnime.Length))%breakAnime.Length)];
+				sprite.sprite = breakAnime[(int)((animeCnt / (animeTime / breakAnime.Length))%breakAnime.Length)];
 			}
 		}
 		if (waitOneFrame&&!play&&!finish) {

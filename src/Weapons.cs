@@ -105,7 +105,7 @@ public class Weapons : MonoBehaviour
         // Loads type, power, speed, knockback, offsets, bullet and frames from the item table
         // entry.
         DataBase.DataItem item = DataBase.dataItem[tempID];
-        weaponType = (Weapons.type)System.Enum.ToObject(typeof(Weapons.type), item.weaponType); ;
+        weaponType = (type)item.weaponType;
 
         powerMin = item.powerMin;
         powerMax = item.powerMax;
@@ -149,18 +149,15 @@ public class Weapons : MonoBehaviour
                 break;
             default:
                 noHit = false;
-                bulletOffset = new Vector3(0, 0, 0);;
+                bulletOffset = Vector3.zero;
                 break;
         }
         // Sprite sheet 2 holds four frames per weapon; bows use sheet 3 with five.
         int spriteType = 2;//2:tex
-
-        int spriteNum = 4;//フレーム数
         // A sprite ID of -1 uses the bullet's sprites, two frames each: six entries from indexes
         // 0,0,1,1,2,2.
         if(item.weaponSpriteID == -1)
         {
-            offset = new Vector3(0, 16, 0);
             offset = new Vector3(8, 16, 0);
             colliderDis = 0;
             bodyDis = 8;
@@ -238,12 +235,6 @@ public class Weapons : MonoBehaviour
     }
     private void SetAnimePos()
     {
-        // dir90 weapons last twice their frame count before destruction.
-        int time = sprite.Length;
-        if (dir90)
-        {
-            time *= 2;
-        }
         if (sprite.Length > 0)
         {
             GetComponent<SpriteRenderer>().sprite = sprite[(int)(animeCnt * animeSP) % (sprite.Length)];
@@ -270,7 +261,7 @@ public class Weapons : MonoBehaviour
             // From frame 4 on, the sprite is turned 90 degrees to face the swing direction.
             if ((int)(animeCnt * animeSP) >= 4)
             {
-                GetComponent<Transform>().rotation = Quaternion.Euler(0.0f, 0.0f, (float)(90 * dir));
+                GetComponent<Transform>().rotation = Quaternion.Euler(0.0f, 0.0f, 90 * dir);
             }
         }
         else
@@ -283,6 +274,7 @@ public class Weapons : MonoBehaviour
 	// Update is called once per frame
 	void Update ()
     {
+        // dir90 weapons last twice their frame count before destruction.
         int time = sprite.Length;
         if (dir90)
         {
