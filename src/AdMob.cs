@@ -113,14 +113,14 @@ public class AdMob : MonoBehaviour
     void CreateRewardBasedVideo(RewardBasedVideoAd rewardBasedVideo, int type)
     {
         // Clearing the reward flag at start means only a reward earned during this showing counts.
-        rewardBasedVideo.OnAdStarted += (handler, EventArgs) =>
+        rewardBasedVideo.OnAdStarted += (sender, args) =>
         {
             //視聴を開始
             isPlayRewardLook = false;
         };
-        rewardBasedVideo.OnAdFailedToLoad += (handler, EventArgs) =>
+        rewardBasedVideo.OnAdFailedToLoad += (sender, args) =>
         {
-            Debug.Log("err!" + EventArgs.Message);
+            Debug.Log("err!" + args.Message);
             Debug.Log("3秒後動画広告再読み込み");
             if (type == 0)
             {
@@ -143,7 +143,7 @@ public class AdMob : MonoBehaviour
             // after a failure.
             isPlayReward = false;
         };
-        rewardBasedVideo.OnAdClosed += (handler, EventArgs) =>
+        rewardBasedVideo.OnAdClosed += (sender, args) =>
         {
             // Loads the next video before the wait is released, so the next request finds it
             // loading.
@@ -152,7 +152,7 @@ public class AdMob : MonoBehaviour
             //キー初期化
             Key2.InitKey();
         };
-        rewardBasedVideo.OnAdRewarded += (handler, args) =>
+        rewardBasedVideo.OnAdRewarded += (sender, args) =>
         {
             isPlayRewardLook = true;
         };

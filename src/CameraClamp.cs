@@ -15,7 +15,7 @@ public class CameraClamp : MonoBehaviour
     public Transform right;
 
     Vector3 pos;
-    float testOld = -888;
+    float zOld = -888;
 
     public float offsetDownW;
     public float offsetDown;
@@ -96,9 +96,9 @@ public class CameraClamp : MonoBehaviour
         // Logs when the camera Z has become zero, with the previous frame's Z for comparison.
         if(pos.z==0)
         {
-            print("CameraClamp FixedUpdateカメラZ座標" + pos.z + " old=" + testOld);
+            print("CameraClamp FixedUpdateカメラZ座標" + pos.z + " old=" + zOld);
         }
-        testOld = pos.z;
+        zOld = pos.z;
         transform.position = pos;
 
     }

@@ -7,7 +7,7 @@ using UnityEngine;
 /// </summary>
 public class SpriteRain : MonoBehaviour
 {
-    private List<GameObject> rains2 = new List<GameObject>();
+    private List<GameObject> rains = new List<GameObject>();
     public GameObject rain;
     public Vector3 sp;
 
@@ -24,20 +24,20 @@ public class SpriteRain : MonoBehaviour
     {
         float height = 0f;
 
-        Vector3 v = new Vector3(transform.position.x, transform.position.y + height, transform.position.z);
+        Vector3 rowPos = new Vector3(transform.position.x, transform.position.y + height, transform.position.z);
 
         // Rows extend against the horizontal drift, so with sp.x above zero the copies go left and
         // the drift carries them across the area.
-        Vector3 k = Vector3.right;
+        Vector3 rowDir = Vector3.right;
         if(sp.x>0f){
-            k = Vector3.left;
+            rowDir = Vector3.left;
         }
 
         createCnt = 0f;
         for(int i=0;i<3;i++){
-            GameObject o2 = GameObject.Instantiate(rain, v+k*GetComponent<SpriteRenderer>().bounds.size.x*i, Quaternion.identity);
+            GameObject obj = GameObject.Instantiate(rain, rowPos+rowDir*GetComponent<SpriteRenderer>().bounds.size.x*i, Quaternion.identity);
             
-            rains2.Add(o2);
+            rains.Add(obj);
         }
 
 
@@ -45,86 +45,84 @@ public class SpriteRain : MonoBehaviour
         // tall with no gap.
         height = GetComponent<SpriteRenderer>().bounds.size.y;
 
-        v = new Vector3(transform.position.x, transform.position.y + height, transform.position.z);
+        rowPos = new Vector3(transform.position.x, transform.position.y + height, transform.position.z);
 
 
 
         for (int i=0;i<3;i++){
-            GameObject o = GameObject.Instantiate(rain, v+k*GetComponent<SpriteRenderer>().bounds.size.x*i, Quaternion.identity);
+            GameObject obj = GameObject.Instantiate(rain, rowPos+rowDir*GetComponent<SpriteRenderer>().bounds.size.x*i, Quaternion.identity);
             
-            rains2.Add(o);
+            rains.Add(obj);
         }
     }
 
     // Update is called once per frame
     void Update()
     {
-        float height = 0f;
-
-        height = GetComponent<SpriteRenderer>().bounds.size.y;
+        float height = GetComponent<SpriteRenderer>().bounds.size.y;
 
         if (rainFlag){
-            bool  b = false;
+            bool  addRow = false;
 
             createCnt += Time.deltaTime; //delta
             // Time times vertical speed is the distance the last row has fallen; for example, at
             // sp.y of -200 and a height of 100, a new row is added every 0.5 seconds.
             if (Mathf.Abs(createCnt * sp.y) > height){
-                b = true;
+                addRow = true;
 
             }
 
             // An empty list also starts a row, so rain resumes at once after all rows have been
             // removed.
-            if(rains2.Count == 0){
-                b = true;
+            if(rains.Count == 0){
+                addRow = true;
             }
 
-            if (b)
+            if (addRow)
             {
-                Vector3 v = new Vector3(transform.position.x, transform.position.y + height, transform.position.z);
+                Vector3 rowPos = new Vector3(transform.position.x, transform.position.y + height, transform.position.z);
 
                 
-                Vector3 k = Vector3.right;
+                Vector3 rowDir = Vector3.right;
                 if (sp.x > 0f)
                 {
-                    k = Vector3.left;
+                    rowDir = Vector3.left;
                 }
 
                 createCnt = 0f;
                 for(int i = 0; i < 3; i++)
                 {
-                    GameObject o2 = GameObject.Instantiate(rain, v+k*GetComponent<SpriteRenderer>().bounds.size.x*i, Quaternion.identity);
+                    GameObject obj = GameObject.Instantiate(rain, rowPos+rowDir*GetComponent<SpriteRenderer>().bounds.size.x*i, Quaternion.identity);
 
-                    rains2.Add(o2);
+                    rains.Add(obj);
                 }
             }
         }
 
-        bool g = false;
+        bool splash = false;
 
-        List<int> num = new List<int>();
-        Vector3 f = sp * Time.deltaTime;
-        for (int i = 0; i < rains2.Count; i++)
+        List<int> fallen = new List<int>();
+        Vector3 move = sp * Time.deltaTime;
+        for (int i = 0; i < rains.Count; i++)
         {
-            GameObject o = rains2[i];
+            GameObject obj = rains[i];
 
-            o.transform.position += f;
+            obj.transform.position += move;
 
-            if (o.transform.position.y < transform.position.y - height)
+            if (obj.transform.position.y < transform.position.y - height)
             {
-                num.Add(i);
+                fallen.Add(i);
             }
 
             // Once any sprite's bottom edge is below -58, splashes fire in bursts of eight about
             // every 0.1 seconds.
-            if (o.transform.position.y - height / 2f < -58f)
+            if (obj.transform.position.y - height / 2f < -58f)
             {
-                g = true;
+                splash = true;
             }
         }
 
-        if (g)
+        if (splash)
         {
             dropCnt += Time.deltaTime; //delta
 
@@ -132,14 +130,14 @@ public class SpriteRain : MonoBehaviour
             {
                 for (int i = 0; i < 8; i++)
                 {
-                    Vector3 v2 = new Vector3(transform.position.x + Random.Range(-512, 512), -68f, -5f);
+                    Vector3 splashPos = new Vector3(transform.position.x + Random.Range(-512, 512), -68f, -5f);
 
                     
-                    GameObject o2 = GameObject.Instantiate(effectDrop, v2, Quaternion.identity);
-                    o2.transform.localScale = Vector3.one * 2f;
+                    GameObject drop = GameObject.Instantiate(effectDrop, splashPos, Quaternion.identity);
+                    drop.transform.localScale = Vector3.one * 2f;
 
                     // Each splash is destroyed after its duration plus start lifetime.
-                    GameObject.Destroy(o2, o2.GetComponent<ParticleSystem>().main.duration + o2.GetComponent<ParticleSystem>().main.startLifetimeMultiplier);
+                    GameObject.Destroy(drop, drop.GetComponent<ParticleSystem>().main.duration + drop.GetComponent<ParticleSystem>().main.startLifetimeMultiplier);
                 }
                 dropCnt = 0f;
             }
@@ -148,10 +146,10 @@ public class SpriteRain : MonoBehaviour
 
         // Indices are removed from last to first so earlier removals do not shift the ones still
         // waiting.
-        for (int i = num.Count - 1; i >= 0; i--)
+        for (int i = fallen.Count - 1; i >= 0; i--)
         {
-            Destroy(rains2[num[i]]);
-            rains2.RemoveAt(num[i]);
+            Destroy(rains[fallen[i]]);
+            rains.RemoveAt(fallen[i]);
 
         }
 

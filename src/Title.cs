@@ -61,7 +61,7 @@ public class Title : MonoBehaviour
             Info.main.SetCameraSize(false);
         }
         prologueCamPos = cam.transform.localPosition;
-        prologueCamPos2 = new Vector3(prologueCamPos.x, 0, prologueCamPos.z);
+        prologueCamEnd = new Vector3(prologueCamPos.x, 0, prologueCamPos.z);
         Info.main.pc.GetComponent<OneAnime>().waitOneFrame = true;
     }
     void Awake()
@@ -106,18 +106,18 @@ public class Title : MonoBehaviour
             // Holding the unbound D key plays the prologue pan 12 times faster.
             if(Info.main.notBoundKeyD)
             {
-                prologueCnt2 += delta * 12f;
+                prologuePanCnt += delta * 12f;
             }
             else
             {
-                prologueCnt2 += delta;
+                prologuePanCnt += delta;
             }
             // The ratio can exceed 1 past prologueTime; Vector3.Lerp clamps it, so the camera
             // rests at y = 0 for the extra second.
-            cam.transform.localPosition = Vector3.Lerp(prologueCamPos, prologueCamPos2, prologueCnt2/prologueTime);
+            cam.transform.localPosition = Vector3.Lerp(prologueCamPos, prologueCamEnd, prologuePanCnt/prologueTime);
             // The one second past prologueTime lets the camera settle before control is handed
             // back.
-            if(prologueCnt2 > prologueTime + 1)
+            if(prologuePanCnt > prologueTime + 1)
             {
                 prologueFlag = false;
                 // The player's wait is set to its animation length so input stays locked until
@@ -291,8 +291,8 @@ public class Title : MonoBehaviour
     }
     float deltaTimeOld = -1;
     private Vector3 prologueCamPos;
-    private Vector3 prologueCamPos2;
-    private float prologueCnt2;
+    private Vector3 prologueCamEnd;
+    private float prologuePanCnt;
     private bool pikaFlag;
     private bool menuOld;
 }

@@ -75,9 +75,9 @@ public class Weapons : MonoBehaviour
 
     private string myParentTag;
     // Use this for initialization
-    public void SetNum(int p1)
+    public void SetNum(int num)
     {
-        itemNum = p1;
+        itemNum = num;
     }
     public string GetText()
     {
